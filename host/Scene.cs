@@ -192,8 +192,7 @@ public static class Scene
 		var correctScreen = Obj("CorrectScreen", game.transform, false);
 		var correctText = Label("CorrectText", correctScreen.transform, "Game-Correct");
 		var wrongScreen = Obj("WrongScreen", game.transform, false);
-		var wrongTitle = Label("WrongTitle", wrongScreen.transform, "Game-Wrong");
-		var wrongAnswer = Label("WrongAnswerText", wrongScreen.transform);
+		var wrongAnswer = Label("WrongAnswerText", wrongScreen.transform, "Game-Wrong");
 		var endScreen = Obj("EndScreen", game.transform, false);
 		var endTitle = Label("EndTitle", endScreen.transform, "End-Title");
 		var pontosEnd = Label("PontosEnd", endScreen.transform, "Game-EndPoints");
@@ -409,7 +408,7 @@ public static class Scene
 		localization.secondLifeTxt = Loc(secondLife);
 		localization.AssistirVideoLife = Loc(menuNoEnergy.GetComponentInChildren<EnergyVideo>().GetComponentInChildren<Text>());
 		localization.RespostaCorreta = Loc(correctText);
-		localization.RespostaErrada = Loc(wrongTitle);
+		localization.RespostaErrada = Loc(wrongAnswer);
 		localization.HelpTitle = Loc(helpTitle);
 		localization.HelpText = Loc(helpText);
 		localization.ExitBalloon = Loc(exitBalloon);

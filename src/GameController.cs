@@ -613,10 +613,9 @@ public class GameController : MonoBehaviour {
 	}
 
 	private void ResetTutorial() {
-		// Steps from tutorialNumber down to 1 are hidden and step 0 is shown again. The loop
-		// indexes tutorialFingers[tutorialNumber], so the array has to be longer than the highest
-		// step reached.
-		for (int i = tutorialNumber; i > 0; i--) {
+		// Every finger after the first is hidden and step 0 is shown again. tutorialNumber grows
+		// with each typed letter, past the last finger, so it cannot bound the loop.
+		for (int i = tutorialFingers.Length - 1; i > 0; i--) {
 			tutorialFingers [i].SetActive (false);
 		}
 

@@ -13,7 +13,8 @@ namespace UnityEngine
 
 	public class Object
 	{
-		public string name;
+		string name_;
+		public virtual string name { get => name_; set => name_ = value; }
 		internal bool destroyed;
 
 		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
@@ -67,7 +68,6 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
-			c.name = name;
 			components.Add(c);
 			Engine.Added(c);
 			return c;
@@ -90,6 +90,8 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject;
+		/// <summary>As in Unity, a component's name is its object's.</summary>
+		public override string name { get => gameObject?.name; set => gameObject.name = value; }
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
