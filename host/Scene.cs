@@ -285,7 +285,7 @@ public static class Scene
 
 		// Ranking, help, Google Play popup, Game Center
 		var ranking = Obj("RankingPanel", menu.transform, false);
-		var rankController = ranking.AddComponent<RankController>();
+		var rankController = facebook.gameObject.AddComponent<RankController>();
 		var rankingButton = Btn("RankingButton", menu.transform, key: "Menu-Ranking");
 		UnityEventTools.AddBoolPersistentListener(rankingButton.onClick, ranking.SetActive, true);
 		UnityEventTools.AddPersistentListener(rankingButton.onClick, facebook.UpdateRanking);
@@ -308,6 +308,7 @@ public static class Scene
 		var helpImage = help.AddComponent<Image>();
 		var helpTitle = Label("HelpTitle", help.transform, "Help-Title");
 		var helpText = Label("HelpText", help.transform, "Help-Text");
+		helpImage.color = helpTitle.color = helpText.color = new Color(1, 1, 1, 0);
 		var transitions = Obj("HelpController", menu.transform).AddComponent<TabletTransitions>();
 		transitions.screenImages = new[] { helpImage };
 		transitions.texts = new[] { helpTitle, helpText };

@@ -21,7 +21,11 @@ namespace Excel
 			readonly ExcelDataReader.IExcelDataReader reader;
 			public bool IsFirstRowAsColumnNames { get; set; }
 
-			public OpenXmlReader(Stream stream) { reader = ExcelDataReader.ExcelReaderFactory.CreateOpenXmlReader(stream); }
+			public OpenXmlReader(Stream stream)
+			{
+				System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+				reader = ExcelDataReader.ExcelReaderFactory.CreateOpenXmlReader(stream);
+			}
 
 			/// <summary>A table a sheet; with IsFirstRowAsColumnNames the first row names the columns.</summary>
 			public DataSet AsDataSet()
