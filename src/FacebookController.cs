@@ -320,6 +320,7 @@ public class FacebookController : MonoBehaviour
 			return;
 		}
 
+		lastFriendId = id;
 		FB.API("/"+id+"/picture?type=large",HttpMethod.GET,FriendsPhotoCallback);
 	}
 
