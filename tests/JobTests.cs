@@ -102,14 +102,14 @@ public class JobTests : GameTest
 		Play();
 		Type("C");
 		Assert.Equal(new[] { "Canadá" }, Results());
-		Type("JAP");
-		Assert.Equal("Jap", Text("Search"));
-		Assert.Equal(new[] { "Japão" }, Results());
+		Type("SUI");
+		Assert.Equal("Sui", Text("Search"));
+		Assert.Equal(new[] { "Suíça" }, Results());
 		Tap("DeleteButton");
 		Tap("DeleteButton");
-		Tap("S");
+		Tap("Q");
 		Wait(0.1f);
-		Assert.Equal("Js", Text("Search"));
+		Assert.Equal("Sq", Text("Search"));
 		Assert.Empty(Results());
 	}
 

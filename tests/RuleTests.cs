@@ -135,4 +135,17 @@ public class RuleTests : GameTest
 		Game.SelectTip(false);
 		Assert.Equal("x0", Text("TipCount"));
 	}
+
+	[Fact]
+	public void ExitDuringTheTutorialHidesItsFingersAndStopsTheRound()
+	{
+		Play();
+		Type(Answer.Nome.Substring(0, 1));
+		Tap("B");
+		Tap("ExitButton");
+		Assert.True(Shown("TutorialFinger1"));
+		Assert.All(new[] { "TutorialFinger2", "TutorialFinger3", "TutorialFinger4" }, f => Assert.False(Shown(f)));
+		Play();
+		Assert.True(Shown("TutorialFinger2"));
+	}
 }
