@@ -39,8 +39,7 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture;
-		public Rect rect;
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture.name };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
 	}
 
 	public class TextAsset : Object
@@ -99,7 +98,6 @@ namespace UnityEngine
 			else { bytes = new byte[0]; error = "Couldn't open file " + path; }
 		}
 
-		public bool isDone => true;
 		public string text => Encoding.UTF8.GetString(bytes);
 		/// <summary>As in Unity, each read makes a new texture (a small placeholder when the data is no image).</summary>
 		public Texture2D texture

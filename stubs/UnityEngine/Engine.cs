@@ -117,7 +117,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frame++;
-			Time.time = (float)Now;
 			List<MonoBehaviour> toStart;
 			while ((toStart = Components(true).OfType<MonoBehaviour>().Where(c => c.awoken && !c.started && c.enabled).ToList()).Count > 0)
 				foreach (var c in toStart.Where(c => c.gameObject.activeInHierarchy && !c.started)) { c.started = true; Send(c, "Start"); }
@@ -234,7 +233,7 @@ namespace UnityEngine
 		/// <summary>Copies an object with its children and components; references inside the original point at the copy.</summary>
 		internal static Object Instantiate(Object original)
 		{
-			if (!(original is GameObject source)) return (Object)Copy(original);
+			var source = (GameObject)original;
 			var map = new Dictionary<Object, Object>();
 			var copy = Clone(source, map);
 			roots.Add(copy.transform);

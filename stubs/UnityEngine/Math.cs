@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float Distance(Vector2 a, Vector2 b) => (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:0.0}, {y:0.0})";
 	}
 
 	public struct Vector3
@@ -37,7 +36,6 @@ namespace UnityEngine
 			Vector3 dir = omega < 1e-6 ? ua : ua * (float)(Math.Sin((1 - t) * omega) / Math.Sin(omega)) + ub * (float)(Math.Sin(t * omega) / Math.Sin(omega));
 			return dir * (ma + (mb - ma) * t);
 		}
-		public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 	}
 
 	public struct Quaternion
@@ -105,7 +103,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 		}
-		public override string ToString() => $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
 	}
 
 	public struct Color32
@@ -141,6 +138,5 @@ namespace UnityEngine
 	{
 		/// <summary>Each frame is 0.02 s of game time.</summary>
 		public static float deltaTime => 0.02f;
-		public static float time { get; internal set; }
 	}
 }

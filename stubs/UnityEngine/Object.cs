@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static void Destroy(Object o) { if (o) Engine.QueueDestroy(o); }
 		public static void DestroyImmediate(Object o) { if (o) Engine.DestroyNow(o); }
 
-		public static Object Instantiate(Object original) => Engine.Instantiate(original);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			var copy = Engine.Instantiate(original);
@@ -59,7 +58,6 @@ namespace UnityEngine
 
 		public bool activeSelf => activeSelf_;
 		public bool activeInHierarchy => activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public GameObject gameObject => this;
 
 		public void SetActive(bool value) => Engine.SetActive(this, value);
 
@@ -111,7 +109,7 @@ namespace UnityEngine
 		public Transform parent { get => parent_; set => SetParent(value); }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 
 		public void SetParent(Transform p)
 		{
