@@ -1,7 +1,6 @@
 // Replacement for Facebook's MiniJSON: Deserialize gives Dictionary<string, object>,
 // List<object>, string, long, double, bool and null; Serialize writes them back. It hands on to
 // System.Text.Json.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -34,14 +33,6 @@ namespace Facebook.MiniJSON
 			}
 		}
 
-		public static string Serialize(object value) => JsonSerializer.Serialize(Plain(value));
-
-		static object Plain(object value) => value switch
-		{
-			IDictionary d => d.Keys.Cast<object>().ToDictionary(k => k.ToString(), k => Plain(d[k])),
-			string s => s,
-			IEnumerable list => list.Cast<object>().Select(Plain).ToList(),
-			_ => value,
-		};
+		public static string Serialize(object value) => JsonSerializer.Serialize(value);
 	}
 }
