@@ -1042,11 +1042,10 @@ public class GameController : MonoBehaviour {
 			
 			int flagGoogleCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_30").CurrentSteps;
 			float flagsCount = AchievementsController.Instance.FlagsCount;
-			AchievementsController.Instance.Flush (); // reset locals
 			
 			int incrementCount = 0;
 			// Only the positive difference between the local count and the server's steps is
-			// pushed. The local counters are flushed first, whatever the outcome.
+			// pushed.
 			if (flagsCount > flagGoogleCount) {
 				incrementCount = (int)flagsCount - flagGoogleCount;
 			}
@@ -1212,7 +1211,6 @@ public class GameController : MonoBehaviour {
 		if (Social.localUser.authenticated) {
 			int photosGoogleCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_12").CurrentSteps;
 			float photosCount = AchievementsController.Instance.PicturesCount;
-			AchievementsController.Instance.Flush (); // reset locals
 
 			int incrementCount = 0;
 			if (photosCount > photosGoogleCount) {
@@ -1321,7 +1319,6 @@ public class GameController : MonoBehaviour {
 		if (Social.localUser.authenticated) {
 			int stampsGoogleCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_15").CurrentSteps;
 			float stampscount = AchievementsController.Instance.StampsWon;
-			AchievementsController.Instance.Flush (); // reset locals
 			
 			int incrementCount = 0;
 			if (stampscount > stampsGoogleCount) {
@@ -1378,7 +1375,6 @@ public class GameController : MonoBehaviour {
 		if (Social.localUser.authenticated) {
 			int countriesGoogleCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_07").CurrentSteps;
 			float countriesCount = AchievementsController.Instance.CountriesCount;
-			AchievementsController.Instance.Flush (); // reset locals
 
 			int incrementCount = 0;
 			if (countriesCount > countriesGoogleCount) {

@@ -393,7 +393,8 @@ public class JobTests : GameTest
 		AnswerRight();
 		Wait(3.5f);
 		NextTip("flag");
-		Wait(3);
+		AnswerRight();
+		Wait(3.5f);
 		DataController.Instance.RewardStamps(10);
 		Wait(190);
 		Tap("NoAdButton");
@@ -403,9 +404,10 @@ public class JobTests : GameTest
 		Tap("LeaderboardButton");
 		var shown = log.ToString();
 		foreach (var unlocked in new[] { "01", "02" }) Assert.Contains("ACHIEVEMENT_ID_" + unlocked + " 100/100 unlocked", shown);
-		foreach (var counted in new[] { "03", "07", "27", "30" }) Assert.Contains("ACHIEVEMENT_ID_" + counted + " 1/100", shown);
+		foreach (var counted in new[] { "03", "07" }) Assert.Contains("ACHIEVEMENT_ID_" + counted + " 2/100", shown);
+		foreach (var counted in new[] { "27", "30" }) Assert.Contains("ACHIEVEMENT_ID_" + counted + " 1/100", shown);
 		foreach (var counted in new[] { "13", "15" }) Assert.Contains("ACHIEVEMENT_ID_" + counted + " 10/100", shown);
-		Assert.Contains("LEADERBOARD_ID_HIGHSCORE 28", shown);
+		Assert.Contains("LEADERBOARD_ID_HIGHSCORE 52", shown);
 
 		Tap("GoogleLoginButton");
 		Assert.False(Social.localUser.authenticated);
