@@ -231,6 +231,15 @@ public class JobTests : GameTest
 		Wait(1);
 		Assert.Equal("4", Text("Energy"));
 		Assert.StartsWith("14:5", Text("EnergyTime"));
+		Play();
+		Tap("ExitButton");
+		Wait(1);
+		Assert.Equal("3", Text("Energy"));
+		// closed with no pause of its own, then 16 minutes pass
+		DataController.Instance.UpdateLivesDateTime(DateTime.Now.AddMinutes(-16));
+		Relaunch();
+		Assert.Equal("4", Text("Energy"));
+		Assert.StartsWith("13:5", Text("EnergyTime"));
 		Tap("BuyLifeButton");
 		Assert.Equal("5", Text("Energy"));
 		Assert.Equal(40, Stamps);

@@ -154,9 +154,10 @@ namespace UnityEngine
 			foreach (var c in Components(true).ToList()) Send(c, "OnApplicationPause", paused);
 		}
 
-		/// <summary>The app quits: OnApplicationQuit, then PlayerPrefs are saved.</summary>
+		/// <summary>The app quits as on a phone: it goes to the background first, then OnApplicationQuit, then PlayerPrefs are saved.</summary>
 		public static void Quit()
 		{
+			Pause(true);
 			foreach (var c in Components(true).ToList()) Send(c, "OnApplicationQuit");
 			PlayerPrefs.Save();
 		}
