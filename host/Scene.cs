@@ -199,10 +199,10 @@ public static class Scene
 		var acertosEnd = Label("AcertosEnd", endScreen.transform, "Game-EndCorrect");
 		var highscoreEnd = Label("HighscoreEnd", endScreen.transform, "Game-EndHighscore");
 		var paisCorreto = Label("PaisCorreto", endScreen.transform, "Game-EndCorreto");
-		var playAgain = Btn("PlayAgainButton", endScreen.transform, key: "End-PlayAgain");
+		var playAgain = Btn("PlayAgainButton", endScreen.transform);
 		UnityEventTools.AddBoolPersistentListener(playAgain.onClick, gc.Restart, true);
-		var menuButton = Btn("MenuButton", endScreen.transform, key: "End-Menu");
-		Btn("ShareButton", endScreen.transform, facebook.PostHighscoreToFeed, "End-Share");
+		var menuButton = Btn("MenuButton", endScreen.transform);
+		Btn("ShareButton", endScreen.transform, facebook.PostHighscoreToFeed);
 		var rewarded = Obj("RewardedCanvas", game.transform, false);
 		var rewardedText = Label("RewardedText", rewarded.transform, "Rewarded-Title");
 		var watchAd = Btn("WatchAdButton", rewarded.transform, key: "Rewarded-WatchVideo");
