@@ -336,37 +336,38 @@ public class FacebookController : MonoBehaviour
 			return;
 		}
 
-		if(string.IsNullOrEmpty(result.Error)){
+		if(string.IsNullOrEmpty(result.Error) && result.Texture != null){
 
 
 			//SAVE PICTURE
-			if(result.Texture != null){
-				string path = Application.persistentDataPath;
-				if(Directory.Exists(path+"/profiles")){
-					File.WriteAllBytes(path+"/profiles/"+lastFriendId+".png",result.Texture.EncodeToPNG());
-					Debug.Log("File created at = "+path+"/profiles");
-				}else{
-					Debug.Log("CreatingFolder at "+path+"/profiles");
-					Directory.CreateDirectory(path+"/profiles");
-					File.WriteAllBytes(path+"/profiles/"+lastFriendId+".png",result.Texture.EncodeToPNG());
-				}
-
-				// The counter is not raised in this method, so the next call uses the same index
-				// as this request.
-				if(friendsPicturesDownloaded<rankedUsers.Count){
-					try{
-						lastFriendId = rankedUsers[friendsPicturesDownloaded].userID;
-						DownloadFriendPicture(lastFriendId);
-					}catch(System.Exception){
-						Debug.Log("Argument out of range");
-						updatingRanking = false;
-						rankController.UpdateRanks(rankedUsers);
-					}
-				}else{
-					rankController.UpdateRanks(rankedUsers);
-				}
-
+			string path = Application.persistentDataPath;
+			if(Directory.Exists(path+"/profiles")){
+				File.WriteAllBytes(path+"/profiles/"+lastFriendId+".png",result.Texture.EncodeToPNG());
+				Debug.Log("File created at = "+path+"/profiles");
+			}else{
+				Debug.Log("CreatingFolder at "+path+"/profiles");
+				Directory.CreateDirectory(path+"/profiles");
+				File.WriteAllBytes(path+"/profiles/"+lastFriendId+".png",result.Texture.EncodeToPNG());
 			}
+		}else{
+			// No picture came: the walk moves past this user, who keeps the default picture.
+			friendsPicturesDownloaded++;
+		}
+
+		// A saved picture does not raise the counter, so the next call uses the same index
+		// as this request and finds the file.
+		if(friendsPicturesDownloaded<rankedUsers.Count){
+			try{
+				lastFriendId = rankedUsers[friendsPicturesDownloaded].userID;
+				DownloadFriendPicture(lastFriendId);
+			}catch(System.Exception){
+				Debug.Log("Argument out of range");
+				updatingRanking = false;
+				rankController.UpdateRanks(rankedUsers);
+			}
+		}else{
+			rankController.UpdateRanks(rankedUsers);
+			updatingRanking = false;
 		}
 
 	} 
@@ -450,7 +451,7 @@ public class FacebookController : MonoBehaviour
 			GetScores();
 		}else{
 			WooshRanking.SetActive(false);
-			updateRanking = false;
+			updatingRanking = false;
 
 			Debug.Log("Send result error = "+result.RawResult);
 		}

@@ -31,7 +31,7 @@ public class RankController : MonoBehaviour {
             return;
         }
 
-        ranks.Add(new Rank());
+        if (ranks.Count <= i) ranks.Add(new Rank());
         ranks[i].score.text = rkUsers[i].highscore;
         ranks[i].nome.text = rkUsers[i].userName;
         ranks[i].profile.texture = dummy;
@@ -50,15 +50,16 @@ public class RankController : MonoBehaviour {
 
         if (string.IsNullOrEmpty(www.error))
         {
-            // Moves on only after a successful load; an error stops the chain at this user.
             ranks[i].profile.texture = www.texture;
-            i++;
-            UpdateUsers();
         }
         else
         {
+            // A user with no picture keeps the dummy one, and the chain goes on.
             Debug.LogWarning(www.error);
         }
+        www.Dispose();
+        i++;
+        UpdateUsers();
     }
 
 }

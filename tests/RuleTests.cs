@@ -77,6 +77,25 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void RankingGoesOnAfterAFailedPostOrPicture()
+	{
+		FB.Failing = "POST me/scores";
+		Tap("RankingButton");
+		Wait(1);
+		Assert.False(Shown("WooshRanking"));
+
+		for (int i = 1; i <= 3; i++) FB.AddScore("u" + i, "Player " + i, i * 10);
+		FB.Failing = "GET u3/picture";
+		Tap("RankingButton");
+		Wait(1);
+		Assert.False(Shown("WooshRanking"));
+		var first = Obj("Rank1").transform;
+		Assert.Equal("Player 3", first.FindChild("Nome").GetComponent<Text>().text);
+		Assert.Equal("dummy", first.FindChild("Profile").GetComponent<RawImage>().texture.name);
+		Assert.Equal("Local Player", Obj("Rank4").transform.FindChild("Nome").GetComponent<Text>().text);
+	}
+
+	[Fact]
 	public void GooglePlayIncrementsStopAtTotalSteps()
 	{
 		Tap("GoogleLoginButton");
@@ -114,6 +133,10 @@ public class RuleTests : GameTest
 		Wait(1);
 		Assert.True(Shown("EndScreen"));
 		Assert.Equal("0:00", Text("Time"));
+		Tap("PlayAgainButton");
+		Wait(190);
+		Assert.True(Shown("RewardedCanvas"));
+		Tap("NoAdButton");
 		Tap("MenuButton");
 		Tap("FreeStampsButton");
 		Wait(0.1f);

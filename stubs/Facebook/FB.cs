@@ -52,8 +52,11 @@ namespace Facebook.Unity
 		/// <summary>For tests only: another player's stored score.</summary>
 		public static void AddScore(string id, string name, long score) => scores[id] = (name, score);
 
-		/// <summary>For tests only: forgets the log-in and every score.</summary>
-		public static void Reset() { IsLoggedIn = false; scores.Clear(); granted.Clear(); }
+		/// <summary>For tests only: a request that fails, as "POST me/scores" or "GET u1/picture".</summary>
+		public static string Failing;
+
+		/// <summary>For tests only: forgets the log-in, every score and the failing request.</summary>
+		public static void Reset() { IsLoggedIn = false; scores.Clear(); granted.Clear(); Failing = null; }
 
 		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity) => Engine.Later(() => onInitComplete?.Invoke());
 
@@ -83,6 +86,7 @@ namespace Facebook.Unity
 		static Result Answer(string path, HttpMethod method, string score)
 		{
 			if (!IsLoggedIn) return new Result { Error = "Not logged in" };
+			if (Failing == method + " " + path) return new Result { Error = "Network error" };
 			object data;
 			if (path == "me/permissions")
 				data = new Dictionary<string, object> { ["data"] = granted.Select(p => (object)new Dictionary<string, object> { ["permission"] = p, ["status"] = "granted" }).ToList() };
