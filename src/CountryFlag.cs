@@ -70,9 +70,9 @@ public class CountryFlag : MonoBehaviour {
             catch(Exception ex)
             {
                 Debug.LogError(ex.Message);
-                // The loop continues after a failure, so the callback can run with false and later
-                // with true.
+                // A failure ends the raise, so the callback runs once, with false.
                 callback(false);
+                yield break;
             }
             yield return new WaitForSeconds(0.01f);
 

@@ -69,6 +69,7 @@ public class DataController : MonoBehaviour
         if (score > highscore)
         {
             highscore = score;
+            Save();
             facebookController.PostScore(highscore);
         }
     }

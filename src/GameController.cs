@@ -191,7 +191,8 @@ public class GameController : MonoBehaviour {
 		if (!Social.localUser.authenticated) {
 			Social.localUser.Authenticate((bool success) => {
 				// Change playply button status to log in
-				GameObject.Find ("GoogleLoginButton").GetComponent<Image>().color = new Color32(150, 171, 56, 255);
+				if (success)
+					GameObject.Find ("GoogleLoginButton").GetComponent<Image>().color = new Color32(150, 171, 56, 255);
 				UpdateAndComparePlayerAchievements();
 			});
 		}
@@ -584,6 +585,7 @@ public class GameController : MonoBehaviour {
 		// and each tip after the first takes away 2 s.
 		timer = 180f;
 		timeUp = false;
+		timeEnding = false;
 		if (replayAudio) {
 			audioController.PlayBackgroungLoopSound ("background", false);
 		}
@@ -672,6 +674,7 @@ public class GameController : MonoBehaviour {
 			paused = false;
 			showingAd = false;
 		} else {
+			showingAd = false;
 			EndGame();
 		}
 	}

@@ -12,6 +12,10 @@ public class iOSAchievement : MonoBehaviour
         {
             Social.localUser.Authenticate(Callback);
         }
+        else
+        {
+            Social.ShowLeaderboardUI();
+        }
     }
 
     public void Callback(bool auth)

@@ -424,6 +424,11 @@ public class JobTests : GameTest
 		Tap("GameCenterButton");
 		Wait(0.1f);
 		Assert.Contains("leaderboard:", log.ToString());
+		Relaunch();
+		log.GetStringBuilder().Clear();
+		Tap("GameCenterButton");
+		Wait(0.1f);
+		Assert.Contains("leaderboard:", log.ToString());
 	}
 
 	[Fact]

@@ -63,13 +63,14 @@ namespace BraraVo {
 		public Localizer WooshRanking;
 	
 		/// <summary>
-		/// A new dictionary is made on every call, so switching language never hits duplicate-key
-		/// errors from Add.
+		/// A new dictionary is made on every call, and a read still waiting is stopped, so switching
+		/// language never hits duplicate-key errors from Add.
 		/// </summary>
 		private void ReadExcelAndPopulateDictionary() {
 			languageDictionary = new Dictionary<string, string> ();
 				string streamingLocalization = string.Empty;
 			streamingLocalization = Application.streamingAssetsPath + "/localization.xlsx";
+			StopCoroutine("ReadJsonFile");
 			StartCoroutine("ReadJsonFile");
 		}
 
