@@ -42,17 +42,17 @@ public class AchievementsController : MonoBehaviour {
 	/// only rise here; e.g. local 5, steps 3 keeps 5.
 	/// </summary>
 	public void CompareGoogleServicesAchieves(int countriesSteps, int stampsSteps, int photoSteps, int geoSteps) {
-		if (this.countriesCount < (float)countriesSteps) {
-			this.countriesCount = (float)countriesSteps;
+		if (this.countriesCount < countriesSteps) {
+			this.countriesCount = countriesSteps;
 		}
-		if (this.stampsWon < (float)stampsSteps) {
-			this.stampsWon = (float)stampsSteps;
+		if (this.stampsWon < stampsSteps) {
+			this.stampsWon = stampsSteps;
 		}
-		if (this.picturesCount < (float)photoSteps) {
-			this.picturesCount = (float)photoSteps;
+		if (this.picturesCount < photoSteps) {
+			this.picturesCount = photoSteps;
 		}
-		if (this.flagsCount < (float)geoSteps) {
-			this.flagsCount = (float)geoSteps;
+		if (this.flagsCount < geoSteps) {
+			this.flagsCount = geoSteps;
 		}
 		this.Save ();
 	}
@@ -149,10 +149,10 @@ public class AchievementsController : MonoBehaviour {
 			this.Flush ();
 			achieves = dict;
 
-			this.countriesCount = float.Parse(((Dictionary<string, object>)achieves) ["countries-count"].ToString ());
-			this.stampsWon = float.Parse(((Dictionary<string, object>)achieves) ["stamps-won"].ToString ());
-			this.flagsCount = float.Parse(((Dictionary<string, object>)achieves) ["flags-count"].ToString ());
-			this.picturesCount = float.Parse(((Dictionary<string, object>)achieves) ["pictures-count"].ToString ());
+			this.countriesCount = float.Parse(achieves ["countries-count"].ToString ());
+			this.stampsWon = float.Parse(achieves ["stamps-won"].ToString ());
+			this.flagsCount = float.Parse(achieves ["flags-count"].ToString ());
+			this.picturesCount = float.Parse(achieves ["pictures-count"].ToString ());
 		}
 	}
 

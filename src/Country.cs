@@ -35,8 +35,7 @@ public class Countries
         string[] myPhotos = c.Fotos.Split('|');
         foreach (string photo in myPhotos)
         {
-            string path = string.Empty;
-            path = Application.streamingAssetsPath + "/Fotos/" + photo + ".jpg";
+            string path = Application.streamingAssetsPath + "/Fotos/" + photo + ".jpg";
             Debug.Log("Foto Path = " + path);
 
             WWW www = new WWW(path);

@@ -414,7 +414,7 @@ public class FacebookController : MonoBehaviour
 			if(data.ContainsKey("data")){
 				Debug.Log("Check score contains Data");
 			}
-			List<object> users = data["data"] as List<object>;;
+			List<object> users = data["data"] as List<object>;
 			if(!string.IsNullOrEmpty(data["data"].ToString()) && users.Count>0){
 				data = users[0] as Dictionary<string,object>;
 				// int.Parse throws if the score text is not an integer, and nothing catches it
@@ -463,8 +463,7 @@ public class FacebookController : MonoBehaviour
 	#region Share
 
 	public void PostHighscoreToFeed(){
-		string text = string.Empty;
-		text  = localization.LanguageDictionary["Facebook-ShareLink"];
+		string text = localization.LanguageDictionary["Facebook-ShareLink"];
 
 		FB.ShareLink(new System.Uri("https://www.facebook.com/examplegamestudio"),text,string.Empty,new System.Uri("http://studio.example/images/GeoPediaLogo.png"),PostHighscoreCallback);
 	}

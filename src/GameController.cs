@@ -1176,8 +1176,7 @@ public class GameController : MonoBehaviour {
 			Color tempColor = photoTip.GetComponent<Image> ().color;
 
 			// Get random value for the selected photo
-			List<Sprite> myPhotos = new List<Sprite> ();
-			myPhotos = country.GetMyPhotos ();
+			List<Sprite> myPhotos = country.GetMyPhotos ();
 
 			// Reset dictionary mechanics
 			country.StartMyPhotos ();
@@ -1540,9 +1539,7 @@ public class GameController : MonoBehaviour {
 		c.StartMyPhotos ();
 		string[] myPhotos = c.Fotos.Split ('|');
 		foreach (var photo in myPhotos) {
-			string path = string.Empty;
-
-			path = Application.streamingAssetsPath + "/Fotos/" + photo + ".jpg";
+			string path = Application.streamingAssetsPath + "/Fotos/" + photo + ".jpg";
 			WWW www = new WWW (path);
 			yield return www;
 

@@ -54,11 +54,8 @@ public class LivesController : MonoBehaviour {
     /// </summary>
     private float CurrentSeconds()
     {
-        TimeSpan ts = new TimeSpan();
-        float seconds = 0;
-
-        ts = DateTime.Now - DateTime.Parse(DataController.Instance.LastDateTime);
-        seconds = (float)ts.TotalSeconds;
+        TimeSpan ts = DateTime.Now - DateTime.Parse(DataController.Instance.LastDateTime);
+        float seconds = (float)ts.TotalSeconds;
 
         if (seconds >= reloadTime)
         {
@@ -125,8 +122,7 @@ public class LivesController : MonoBehaviour {
         if (DataController.Instance.Lives < 5)
         {
             Debug.Log("VIDAS MENORES " + DataController.Instance.Lives);
-            TimeSpan ts = new TimeSpan();
-            ts = DateTime.Now - DateTime.Parse(DataController.Instance.LastDateTime);
+            TimeSpan ts = DateTime.Now - DateTime.Parse(DataController.Instance.LastDateTime);
 
             float seconds = (float)ts.TotalSeconds;
 

@@ -16,9 +16,7 @@ public class LocalizationLoader{
     public Dictionary<string, string> Load(string Language) {
         languageDictionary = new Dictionary<string, string>();
 
-        string filePath = string.Empty;
-
-        filePath = Application.streamingAssetsPath + "/localization.xlsx";
+        string filePath = Application.streamingAssetsPath + "/localization.xlsx";
 
         FileStream stream = File.Open(filePath, FileMode.Open, FileAccess.Read);
         IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);

@@ -68,8 +68,6 @@ namespace BraraVo {
 		/// </summary>
 		private void ReadExcelAndPopulateDictionary() {
 			languageDictionary = new Dictionary<string, string> ();
-				string streamingLocalization = string.Empty;
-			streamingLocalization = Application.streamingAssetsPath + "/localization.xlsx";
 			StopCoroutine("ReadJsonFile");
 			StartCoroutine("ReadJsonFile");
 		}
@@ -79,7 +77,7 @@ namespace BraraVo {
 		/// and one field per language code.
 		/// </summary>
 		IEnumerator ReadJsonFile() {
-			TextAsset ta = (TextAsset)Resources.Load("localization") as TextAsset;
+			TextAsset ta = (TextAsset)Resources.Load("localization");
 			// Texts stay unfilled for at least this 0.1 s after a language is set.
 			yield return new WaitForSeconds(0.1f);
 
