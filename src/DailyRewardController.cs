@@ -141,7 +141,7 @@ public class DailyRewardController : MonoBehaviour
         spin.rectTransform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
         //Negative rotation clockwise
         //Calculate random angle to roll to
-        int stampsRewarded = 9;
+        int stampsRewarded = bronzeBonus;
         // Random.Range with int bounds excludes the upper bound, so rnd is 1..100 inclusive.
         int rnd = Random.Range(1, 101);
         string type = string.Empty;

@@ -201,10 +201,10 @@ public class GameController : MonoBehaviour {
 	private void UpdateAndComparePlayerAchievements() {
 		if (Social.localUser.authenticated) {
 			int countriesCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_07").CurrentSteps;
-			int picturesCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_15").CurrentSteps;
-			int stampsWon = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_12").CurrentSteps;
+			int stampsWon = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_15").CurrentSteps;
+			int picturesCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_12").CurrentSteps;
 			int flagsCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_30").CurrentSteps;
-			AchievementsController.Instance.CompareGoogleServicesAchieves(countriesCount, picturesCount, stampsWon, flagsCount);
+			AchievementsController.Instance.CompareGoogleServicesAchieves(countriesCount, stampsWon, picturesCount, flagsCount);
 		}
 	}
 
@@ -1320,11 +1320,11 @@ public class GameController : MonoBehaviour {
 	public void CheckStampsAchievements () {
 		if (Social.localUser.authenticated) {
 			int stampsGoogleCount = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_15").CurrentSteps;
-			float stampscount = AchievementsController.Instance.StampsWon;
+			float stampsCount = AchievementsController.Instance.StampsWon;
 			
 			int incrementCount = 0;
-			if (stampscount > stampsGoogleCount) {
-				incrementCount = (int)stampscount - stampsGoogleCount;
+			if (stampsCount > stampsGoogleCount) {
+				incrementCount = (int)stampsCount - stampsGoogleCount;
 			}
 			
 			if (incrementCount > 0) {

@@ -66,7 +66,7 @@ namespace BraraVo {
 		/// A new dictionary is made on every call, and a read still waiting is stopped, so switching
 		/// language never hits duplicate-key errors from Add.
 		/// </summary>
-		private void ReadExcelAndPopulateDictionary() {
+		private void ReadJsonAndPopulateDictionary() {
 			languageDictionary = new Dictionary<string, string> ();
 			StopCoroutine("ReadJsonFile");
 			StartCoroutine("ReadJsonFile");
@@ -219,7 +219,7 @@ namespace BraraVo {
 				esFlag.SetActive (false);
 				break;
 			}
-			ReadExcelAndPopulateDictionary ();
+			ReadJsonAndPopulateDictionary ();
 		}
 	}
 }
